@@ -50,7 +50,7 @@ public class Move : MonoBehaviour
         {
             if (!isMoving && GetBoxState(tag))
             {
-                Invoke("MoveObject", delayTime + 0f);
+                Invoke("MoveObject", delayTime);
             }
         }
         else
